@@ -21,6 +21,7 @@ public class TitleScreen : MonoBehaviour {
     void Update()
     {
         TitleMenuOn();
+        disappearCursor();
     }
 
     void TitleMenuOn()
