@@ -17,10 +17,10 @@ static class Host {
         return output;
     }
 
-    // From the title screen into a level, through the tutorial and the countdown of its first round.
+    // From the title screen into a level, through the tutorial and the countdown of its first round (6.5 s at the longest).
     public static string[] IntoLevel(int level, params string[] then) => new[] {
         "key Space", "call TitleMenu.openLevel", "call LevelSelection.selectLevel" + level, "call LevelSelection.startLevel",
-        "seconds 2.5", "key Space", "seconds 6.1",
+        "seconds 2.5", "key Space", "seconds 6.6",
     }.Concat(then).ToArray();
 
     // The value of a field, or of a static, in each print in order: "CanvasGroup.alpha", "Time.timeScale".
