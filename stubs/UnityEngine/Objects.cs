@@ -86,12 +86,12 @@ namespace UnityEngine {
         public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
         public T[] GetComponentsInChildren<T>() => Hierarchy(false).SelectMany(o => o.components.OfType<T>()).ToArray();
 
-        // This object first, then its children depth first; inactive ones only when asked.
+        // This object first, then its children depth first; inactive children only when asked.
         internal IEnumerable<GameObject> Hierarchy(bool includeInactive) {
-            if (!includeInactive && !activeInHierarchy) yield break;
             yield return this;
             foreach (var child in transform.children.ToArray())
-                foreach (var o in child.gameObject.Hierarchy(includeInactive)) yield return o;
+                if (includeInactive || child.gameObject.activeSelf)
+                    foreach (var o in child.gameObject.Hierarchy(includeInactive)) yield return o;
         }
         internal IEnumerable<MonoBehaviour> Behaviours(bool activeOnly) =>
             Hierarchy(!activeOnly).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
