@@ -19,6 +19,7 @@ public class Controls : MonoBehaviour {
         } else {
             pointerActivator(false, true);
         }
+        pointer1On = !pointer1On;
     }
 
     void pointerActivator(bool pointer1On, bool pointer2On) {

@@ -76,13 +76,13 @@ public class TitleSceneTests {
     }
 
     [Fact]
-    public void ResolutionListLocksTheHandles_AndEachChoiceSetsTheScreen() {
+    public void ResolutionListLocksTheHandlesUntilAChoice_AndEachChoiceSetsTheScreen() {
         var output = Host.Play("key Space", "call TitleMenu.openOption", "call GraphicOptions.pickResolution", "print ResolutionOptions", "print HandleV",
-            "call GraphicOptions.resolution2", "print ResolutionOptions", "statics",
+            "call GraphicOptions.resolution2", "print ResolutionOptions", "print HandleV", "statics",
             "call GraphicOptions.resolution3", "call GraphicOptions.pickResolution", "call GraphicOptions.pickResolution",
             "print ResolutionOptions", "print HandleV", "statics");
         Assert.Equal(new[] { "1", "0", "0" }, output.Values("CanvasGroup.alpha"));
-        Assert.Equal(new[] { "False", "True" }, output.Values("Button.interactable"));
+        Assert.Equal(new[] { "False", "True", "True" }, output.Values("Button.interactable"));
         Assert.Equal(new[] { "1680", "1920" }, output.Values("Screen.width"));
         Assert.Equal(new[] { "1050", "1080" }, output.Values("Screen.height"));
         Assert.Equal(new[] { "True", "True" }, output.Values("Screen.fullScreen"));
@@ -107,10 +107,11 @@ public class TitleSceneTests {
     }
 
     [Fact]
-    public void ControlsShowTheFirstPage_AndTheDPadSelectsTheOptionsFirstButton() {
+    public void ControlsShowTheFirstPageThenTheSecond_AndAStraightDPadPressSelectsTheOptionsFirstButton() {
         var output = Host.Play("key Space", "call TitleMenu.openControl", "call Controls.activateControlSlide", "print Showcase1", "print Showcase2",
-            "call TitleMenu.openOption", "axis D-Pad Horizontal 1", "axis D-Pad Vertical 1", "frames 1", "print EventSystem", "statics");
-        Assert.Equal(new[] { "True", "False" }, new[] { "Showcase1", "Showcase2" }.Select(o => output.Active(o).Single()));
+            "call Controls.activateControlSlide", "print Showcase1", "print Showcase2",
+            "call TitleMenu.openOption", "axis D-Pad Vertical 1", "frames 1", "print EventSystem", "statics");
+        Assert.Equal(new[] { "True", "False", "False", "True" }, output.Active("Showcase1").Zip(output.Active("Showcase2")).SelectMany(p => new[] { p.First, p.Second }));
         Assert.Equal(new[] { "HandleB" }, output.Values("EventSystem.currentSelectedGameObject"));
         Assert.Equal(new[] { "False" }, output.Values("Cursor.visible"));
     }

@@ -20,7 +20,7 @@ public class Options : MonoBehaviour
     {
         EventSystem currentSelectedUiElement = EventSystem.current;
 
-        if (Input.GetAxis("D-Pad Horizontal") != 0 && Input.GetAxis("D-Pad Vertical") != 0 && Cursor.visible)
+        if ((Input.GetAxis("D-Pad Horizontal") != 0 || Input.GetAxis("D-Pad Vertical") != 0) && Cursor.visible)
         {
             currentSelectedUiElement.SetSelectedGameObject(OptionFirstObject, new BaseEventData(currentSelectedUiElement));
             Cursor.visible = false;

@@ -149,6 +149,10 @@ public class GraphicOptions : MonoBehaviour
         resolutionOptions.GetComponent<CanvasGroup>().alpha = alpha;
         resolutionOptions.GetComponent<CanvasGroup>().interactable = interactable;
         resolutionOptions.GetComponent<CanvasGroup>().blocksRaycasts = blocksRaycasts;
+        HandleV.GetComponent<Button>().interactable = !showed;
+        HandleM.GetComponent<Button>().interactable = !showed;
+        HandleS.GetComponent<Button>().interactable = !showed;
+        HandleB.GetComponent<Button>().interactable = !showed;
     }
 
     public void resolution1()
