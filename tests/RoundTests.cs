@@ -48,11 +48,12 @@ public class RoundTests {
     }
 
     [Fact]
-    public void TheMouseAimsPlayerOne_AndARightStickAimsPlayerTwo() {
+    public void TheMouseAimsPlayerOne_AndARightStickAimsPlayerTwo_AlongBothOfItsAxes() {
         var output = Host.Play(Host.IntoLevel(1, "mouse 960 940", "frames 1", "print Pointer", "print Player 1/Aim",
-            "joysticks 1", "axis RightJoystickHorizontal_P1 1", "frames 1", "print Player 2/Aim", "statics"));
+            "joysticks 1", "axis RightJoystickHorizontal_P1 1", "frames 1", "print Player 2/Aim", "statics",
+            "axis RightJoystickHorizontal_P1 0", "axis RightJoystickVertical_P1 1", "frames 1", "print Player 2/Aim"));
         Assert.Equal(new[] { "(0.00, 0.50, 10.00)" }, output.Positions("Pointer"));
-        Assert.Equal(new[] { "yaw 0.0", "yaw -149.0", "yaw -90.0" }, output.Values("Transform.rotation"));
+        Assert.Equal(new[] { "yaw 0.0", "yaw -149.0", "yaw -90.0", "yaw 0.0" }, output.Values("Transform.rotation"));
         Assert.Equal(new[] { "-1" }, output.Values("AimController.xPlayer2"));
     }
 
@@ -107,13 +108,15 @@ public class RoundTests {
     }
 
     [Fact]
-    public void TheBombIsPlantedInTheOtherBase_BlinksOnceThePlanterLeaves_AndTheOwnerTakesItBack() {
+    public void TheBombIsPlantedInTheOtherBase_BlinksOnceThePlanterLeaves_OnlyOnceAfterLeavingAgain_AndTheOwnerTakesItBack() {
         var output = Host.Play(Host.IntoLevel(2, "touch Player 1, Bomb", "touch Player 1, Base1", "frames 1", "statics", "touch Player 1, Base2", "frames 1",
-            "statics", "print Base2/Bomb_Planted", "print BaseTimer", "untouch Player 1, Base2", "seconds 1", "print BaseTimer", "print Base2",
+            "statics", "print Base2/Bomb_Planted", "print BaseTimer", "untouch Player 1, Base2", "seconds 0.25", "touch Player 1, Base2",
+            "untouch Player 1, Base2", "seconds 0.3", "print Base2/Light_On", "seconds 0.45", "print BaseTimer", "print Base2",
             "touch Player 2, Base2", "frames 1", "statics"));
         Assert.Equal(new[] { "0", "2", "0" }, output.Values("BaseController.baseWithBomb"));
         Assert.Equal(new[] { "1", "0", "2" }, output.Values("BombSwitch.playerWithBomb"));
         Assert.Equal(new[] { "True" }, output.Active("Base2/Bomb_Planted"));
+        Assert.Equal(new[] { "True" }, output.Active("Base2/Light_On")); // a second blink would have switched it off
         Assert.Equal(new[] { "\"5\"", "\"4\"" }, output.Values("Text.text"));
         Assert.Equal(new[] { "True" }, output.Values("BombInBaseBlinkBehaviour.baseBlink"));
     }
@@ -166,18 +169,18 @@ public class RoundTests {
     }
 
     [Fact]
-    public void EscapePausesOnlyAfterTheCountdown_OptionsLockThePauseMenu_AndReturnGoesToTheTitle() {
+    public void EscapePausesOnlyAfterTheCountdown_OptionsLockThePauseMenuAndItsStartButton_AndReturnGoesToTheTitle() {
         var output = Host.Play(ToLevel1.Concat(new[] { "seconds 2.5", "key Space", "seconds 3", "key Escape", "statics", "seconds 3.1",
             "key Escape", "statics", "print HUD_Canvas/Pause Menu", "print Player 1/Aim", "print HUD_Canvas/LevelMusic", "print BaseTimer",
-            "call TitleMenu.openOption", "frames 1", "print HUD_Canvas/Pause Menu/Resume", "key Escape", "statics",
+            "call TitleMenu.openOption", "frames 1", "print HUD_Canvas/Pause Menu/Resume", "button Start Button", "statics", "key Escape", "statics",
             "key Escape", "statics", "print HUD_Canvas/LevelMusic", "key Escape", "call PauseMenu.returnTitleScreen", "frames 1", "statics" }).ToArray());
-        Assert.Equal(new[] { "False", "True", "True", "False", "False" }, output.Values("PauseMenu.pauseActive"));
-        Assert.Equal(new[] { "0", "0", "0", "1", "1" }, output.Values("Time.timeScale"));
+        Assert.Equal(new[] { "False", "True", "True", "True", "False", "False" }, output.Values("PauseMenu.pauseActive"));
+        Assert.Equal(new[] { "0", "0", "0", "0", "1", "1" }, output.Values("Time.timeScale"));
         Assert.Equal(new[] { "1", "1" }, output.Values("CanvasGroup.alpha"));
         Assert.Equal(new[] { "True", "False" }, output.Values("CanvasGroup.interactable"));
         Assert.Equal(new[] { "True" }, output.Values("AimController.stun"));
         Assert.Equal(new[] { "0.75", "1" }, output.Values("AudioSource.pitch"));
         Assert.Equal(new[] { "False" }, output.Active("BaseTimer"));
-        Assert.Equal(new[] { "1", "1", "1", "1", "0" }, output.Values("scene"));
+        Assert.Equal(new[] { "1", "1", "1", "1", "1", "0" }, output.Values("scene"));
     }
 }

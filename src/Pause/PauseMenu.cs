@@ -100,7 +100,7 @@ public class PauseMenu : MonoBehaviour
             }
         }
         else if (Input.GetKeyDown(KeyCode.Escape) && pauseActive && RoundStartText.text == "" && !TitleMenu.OptionOpened && !TitleMenu.ControlOpened
-        || Input.GetButtonDown("Start Button") && pauseActive && RoundStartText.text == "")
+        || Input.GetButtonDown("Start Button") && pauseActive && RoundStartText.text == "" && !TitleMenu.OptionOpened && !TitleMenu.ControlOpened)
         {
             resumeGame();
         }

@@ -79,10 +79,10 @@ public class AimController : MonoBehaviour {
 
         float Z = -Input.GetAxisRaw(joystickHorizontal);
         float w = Input.GetAxisRaw(joystickVertical);
-        if (w != 0) {
+        if (w != 0 || Z != 0) {
             X = w;
         }
-        if (Z != 0) {
+        if (w != 0 || Z != 0) {
             Y = Z;
         }
 

@@ -39,6 +39,7 @@ public class BombInBaseBlinkBehaviour : MonoBehaviour {
             (collision.gameObject.tag == "Player 2" && gameObject.tag == "Base1" && BaseController.baseWithBomb == 1)) {
            
             baseBlink = true;
+            StopCoroutine("BaseBombBlink");
             StartCoroutine("BaseBombBlink");
             BombPlanted.SetActive(baseBlink);
         }
