@@ -81,8 +81,6 @@ public class AimController : MonoBehaviour {
         float w = Input.GetAxisRaw(joystickVertical);
         if (w != 0 || Z != 0) {
             X = w;
-        }
-        if (w != 0 || Z != 0) {
             Y = Z;
         }
 
