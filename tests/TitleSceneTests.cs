@@ -111,7 +111,8 @@ public class TitleSceneTests {
         var output = Host.Play("key Space", "call TitleMenu.openControl", "call Controls.activateControlSlide", "print Showcase1", "print Showcase2",
             "call Controls.activateControlSlide", "print Showcase1", "print Showcase2",
             "call TitleMenu.openOption", "axis D-Pad Vertical 1", "frames 1", "print EventSystem", "statics");
-        Assert.Equal(new[] { "True", "False", "False", "True" }, output.Active("Showcase1").Zip(output.Active("Showcase2")).SelectMany(p => new[] { p.First, p.Second }));
+        Assert.Equal(new[] { "True", "False" }, output.Active("Showcase1"));
+        Assert.Equal(new[] { "False", "True" }, output.Active("Showcase2"));
         Assert.Equal(new[] { "HandleB" }, output.Values("EventSystem.currentSelectedGameObject"));
         Assert.Equal(new[] { "False" }, output.Values("Cursor.visible"));
     }
