@@ -52,12 +52,12 @@ public class ObjectsManager : MonoBehaviour {
         ObjectWithObjectsManagerName = gameObject.name;
 		initializeObjects();
 
-        GameObject debug = GameObject.Find("TitleScreen_Canvas");
+        GameObject titleScreenCanvas = GameObject.Find("TitleScreen_Canvas");
         if (SceneManager.GetActiveScene().buildIndex == 0) {
-            debug.GetComponentInChildren<TitleMenu>().initializeObjects();
-            debug.GetComponentInChildren<Options>().initializeObjects();
-            debug.GetComponentInChildren<GraphicOptions>().initializeObjects();
-            debug.GetComponentInChildren<Sound>().initializeObjects();
+            titleScreenCanvas.GetComponentInChildren<TitleMenu>().initializeObjects();
+            titleScreenCanvas.GetComponentInChildren<Options>().initializeObjects();
+            titleScreenCanvas.GetComponentInChildren<GraphicOptions>().initializeObjects();
+            titleScreenCanvas.GetComponentInChildren<Sound>().initializeObjects();
         }
     }
 
@@ -91,14 +91,14 @@ public class ObjectsManager : MonoBehaviour {
 			BulletP1.GetComponentInChildren<WallHitBehaviour> ().initializeObjects ();
 			BulletP2.GetComponentInChildren<WallHitBehaviour> ().initializeObjects ();
 
-			GameObject debug = GameObject.Find ("HUD_Canvas");
+			GameObject hudCanvas = GameObject.Find ("HUD_Canvas");
 			if (SceneManager.GetActiveScene ().buildIndex > 0) {
-				debug.GetComponent<RoundStart> ().initializeObjects ();
-				debug.GetComponentInChildren<GameOver> ().initializeObjects ();
-				debug.GetComponentInChildren<PauseMenu> ().initializeObjects ();
-                debug.GetComponentInChildren<TitleMenu>().initializeObjects();
-                debug.GetComponentInChildren<GraphicOptions>().initializeObjects();
-                debug.GetComponentInChildren<Sound>().initializeObjects();
+				hudCanvas.GetComponent<RoundStart> ().initializeObjects ();
+				hudCanvas.GetComponentInChildren<GameOver> ().initializeObjects ();
+				hudCanvas.GetComponentInChildren<PauseMenu> ().initializeObjects ();
+                hudCanvas.GetComponentInChildren<TitleMenu>().initializeObjects();
+                hudCanvas.GetComponentInChildren<GraphicOptions>().initializeObjects();
+                hudCanvas.GetComponentInChildren<Sound>().initializeObjects();
             }
 		}
 	}
