@@ -77,11 +77,11 @@ public class AimController : MonoBehaviour {
     */
     void AimCalculationForController(string joystickHorizontal, string joystickVertical, int player) {
 
-        float Z = -Input.GetAxisRaw(joystickHorizontal);
-        float w = Input.GetAxisRaw(joystickVertical);
-        if (w != 0 || Z != 0) {
-            X = w;
-            Y = Z;
+        float horizontal = -Input.GetAxisRaw(joystickHorizontal);
+        float vertical = Input.GetAxisRaw(joystickVertical);
+        if (vertical != 0 || horizontal != 0) {
+            X = vertical;
+            Y = horizontal;
         }
 
         Aim(Y, X, player);
