@@ -127,7 +127,6 @@ public class MovementController : MonoBehaviour {
     private void Movement() {
         Vector3 movement = new Vector3(moveHorizontal, 0.0f, moveVertical);
 
-        float speedOfThis = GetComponent<Rigidbody>().velocity.magnitude;
         float smoothingFactor = (1 + Vector3.Cross(GetComponent<Rigidbody>().velocity, movement).magnitude / MovementSmoothness); //with the last part of the equation we can change direction like in "Knives Of Glory" 
 
         if (moveHorizontal != 0 && moveVertical != 0) {  //reduce the speed on diagonal input for keyboard/controller
