@@ -95,10 +95,10 @@ public class LevelSelection : MonoBehaviour
         Button1Border.SetActive(Level1Selected);
         Click.Play();
 
-        EventSystem currentSelectedUiElement = EventSystem.current;
+        EventSystem eventSystem = EventSystem.current;
 
         if (Input.GetJoystickNames().Length >= 1)
-            currentSelectedUiElement.SetSelectedGameObject(start, new BaseEventData(currentSelectedUiElement));;
+            eventSystem.SetSelectedGameObject(start, new BaseEventData(eventSystem));;
 
         showcasesSetActive(Level1Selected, false, false, false);
         canvasGroupSetterForGameObjects(start, 1, Level1Selected, Level1Selected);
@@ -125,10 +125,10 @@ public class LevelSelection : MonoBehaviour
         Button2Border.SetActive(Level2Selected);
         Click.Play();
 
-        EventSystem currentSelectedUiElement = EventSystem.current;
+        EventSystem eventSystem = EventSystem.current;
 
         if (Input.GetJoystickNames().Length >= 1)
-            currentSelectedUiElement.SetSelectedGameObject(start, new BaseEventData(currentSelectedUiElement));;
+            eventSystem.SetSelectedGameObject(start, new BaseEventData(eventSystem));;
 
         showcasesSetActive(false, Level2Selected, false, false);
         canvasGroupSetterForGameObjects(start, 1, Level2Selected, Level2Selected);
@@ -155,10 +155,10 @@ public class LevelSelection : MonoBehaviour
         Button3Border.SetActive(Level3Selected);
         Click.Play();
 
-        EventSystem currentSelectedUiElement = EventSystem.current;
+        EventSystem eventSystem = EventSystem.current;
 
         if (Input.GetJoystickNames().Length >= 1)
-            currentSelectedUiElement.SetSelectedGameObject(start, new BaseEventData(currentSelectedUiElement));;
+            eventSystem.SetSelectedGameObject(start, new BaseEventData(eventSystem));;
             
         showcasesSetActive(false, false, Level3Selected, false);
         canvasGroupSetterForGameObjects(start, 1, Level3Selected, Level3Selected);
@@ -185,10 +185,10 @@ public class LevelSelection : MonoBehaviour
         Button4Border.SetActive(Level4Selected);
         Click.Play();
 
-        EventSystem currentSelectedUiElement = EventSystem.current;
+        EventSystem eventSystem = EventSystem.current;
 
         if (Input.GetJoystickNames().Length >= 1)
-            currentSelectedUiElement.SetSelectedGameObject(start, new BaseEventData(currentSelectedUiElement));;
+            eventSystem.SetSelectedGameObject(start, new BaseEventData(eventSystem));;
 
         showcasesSetActive(false, false, false, Level4Selected);
         canvasGroupSetterForGameObjects(start, 1, Level4Selected, Level4Selected);
@@ -249,11 +249,11 @@ public class LevelSelection : MonoBehaviour
     //mouse appears when input from mouse detected
     private void appearCursor()
     {
-        EventSystem currentSelectedUiElement = EventSystem.current;
+        EventSystem eventSystem = EventSystem.current;
 
         if (Input.GetAxis("Mouse X") != 0 && Input.GetAxis("Mouse Y") != 0)
         {
-            currentSelectedUiElement.SetSelectedGameObject(null);
+            eventSystem.SetSelectedGameObject(null);
             Cursor.visible = true;
         }
     }
@@ -261,11 +261,11 @@ public class LevelSelection : MonoBehaviour
     //mouse disappears when input from joystick detected
     private void disappearCursor()
     {
-        EventSystem currentSelectedUiElement = EventSystem.current;
+        EventSystem eventSystem = EventSystem.current;
 
         if (Input.GetAxis("D-Pad Horizontal") != 0 && Input.GetAxis("D-Pad Vertical") != 0 && !TitleMenu.OptionOpened)
         {
-            currentSelectedUiElement.SetSelectedGameObject(Level1Button, new BaseEventData(currentSelectedUiElement));
+            eventSystem.SetSelectedGameObject(Level1Button, new BaseEventData(eventSystem));
             Cursor.visible = false;
         }
     }

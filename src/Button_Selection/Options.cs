@@ -18,11 +18,11 @@ public class Options : MonoBehaviour
     //mouse disappears when input from joystick detected
     private void disappearCursor()
     {
-        EventSystem currentSelectedUiElement = EventSystem.current;
+        EventSystem eventSystem = EventSystem.current;
 
         if ((Input.GetAxis("D-Pad Horizontal") != 0 || Input.GetAxis("D-Pad Vertical") != 0) && Cursor.visible)
         {
-            currentSelectedUiElement.SetSelectedGameObject(OptionFirstObject, new BaseEventData(currentSelectedUiElement));
+            eventSystem.SetSelectedGameObject(OptionFirstObject, new BaseEventData(eventSystem));
             Cursor.visible = false;
         }
     }

@@ -109,11 +109,11 @@ public class PauseMenu : MonoBehaviour
     //mouse appears when input from mouse detected
     private void appearCursor()
     {
-        EventSystem currentSelectedUiElement = EventSystem.current;
+        EventSystem eventSystem = EventSystem.current;
 
         if (pauseActive && Input.GetAxis("Mouse X") != 0 && Input.GetAxis("Mouse Y") != 0)
         {
-            currentSelectedUiElement.SetSelectedGameObject(null);
+            eventSystem.SetSelectedGameObject(null);
             Cursor.visible = true;
             mouseActive = true;
         }
@@ -122,13 +122,13 @@ public class PauseMenu : MonoBehaviour
     //mouse disappears when input from joystick detected
     private void disappearCursor()
     {
-        EventSystem currentSelectedUiElement = EventSystem.current;
+        EventSystem eventSystem = EventSystem.current;
 
         if (mouseActive)
         {
             if (pauseActive && Input.GetAxis("D-Pad Horizontal") != 0 || Input.GetAxis("D-Pad Vertical") != 0 && !TitleMenu.OptionOpened)
             {
-                currentSelectedUiElement.SetSelectedGameObject(ResumeButton, new BaseEventData(currentSelectedUiElement));
+                eventSystem.SetSelectedGameObject(ResumeButton, new BaseEventData(eventSystem));
                 Cursor.visible = false;
                 mouseActive = false;
             }
