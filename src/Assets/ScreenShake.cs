@@ -37,7 +37,7 @@ public class ScreenShake : MonoBehaviour {
         if (isShaking) {
             transform.localPosition = initialPosition + Random.insideUnitSphere * _amplitude;
         } else if (!isShaking && transform.localPosition != initialPosition) {
-            transform.position = initialPosition;
+            transform.localPosition = initialPosition;
         }
 	}
 }
