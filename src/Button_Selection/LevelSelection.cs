@@ -251,7 +251,7 @@ public class LevelSelection : MonoBehaviour
     {
         EventSystem eventSystem = EventSystem.current;
 
-        if (Input.GetAxis("Mouse X") != 0 && Input.GetAxis("Mouse Y") != 0)
+        if (Input.GetAxis("Mouse X") != 0 || Input.GetAxis("Mouse Y") != 0)
         {
             eventSystem.SetSelectedGameObject(null);
             Cursor.visible = true;

@@ -111,7 +111,7 @@ public class PauseMenu : MonoBehaviour
     {
         EventSystem eventSystem = EventSystem.current;
 
-        if (pauseActive && Input.GetAxis("Mouse X") != 0 && Input.GetAxis("Mouse Y") != 0)
+        if (pauseActive && (Input.GetAxis("Mouse X") != 0 || Input.GetAxis("Mouse Y") != 0))
         {
             eventSystem.SetSelectedGameObject(null);
             Cursor.visible = true;

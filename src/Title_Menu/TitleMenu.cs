@@ -476,7 +476,7 @@ public class TitleMenu : MonoBehaviour {
     {
         EventSystem eventSystem = EventSystem.current;
 
-        if (LevelWindow != null && Input.GetAxis("Mouse X") != 0 && Input.GetAxis("Mouse Y") != 0)
+        if (LevelWindow != null && (Input.GetAxis("Mouse X") != 0 || Input.GetAxis("Mouse Y") != 0))
         {
 			// Set the cursor to appear on screen.
 			eventSystem.SetSelectedGameObject(null);

@@ -284,7 +284,7 @@ public class GameOver : MonoBehaviour
     private GameObject OM;
     private void appearCursor(){
         EventSystem myEventSystem = EventSystem.current;
-        if(GameOverActive && Input.GetAxis ("Mouse X") != 0 && Input.GetAxis ("Mouse Y") != 0){
+        if(GameOverActive && (Input.GetAxis ("Mouse X") != 0 || Input.GetAxis ("Mouse Y") != 0)){
             myEventSystem.SetSelectedGameObject(null);
             Cursor.visible = true;
             mouseVisible = true;
