@@ -126,7 +126,7 @@ public class PauseMenu : MonoBehaviour
 
         if (mouseActive)
         {
-            if (pauseActive && Input.GetAxis("D-Pad Horizontal") != 0 || Input.GetAxis("D-Pad Vertical") != 0 && !TitleMenu.OptionOpened)
+            if (pauseActive && (Input.GetAxis("D-Pad Horizontal") != 0 || Input.GetAxis("D-Pad Vertical") != 0) && !TitleMenu.OptionOpened)
             {
                 eventSystem.SetSelectedGameObject(ResumeButton, new BaseEventData(eventSystem));
                 Cursor.visible = false;
